@@ -303,7 +303,7 @@ namespace EpsonManager
 		{
 			Activated += EpsonManagerDT_Activated;
 			Load += EpsonManagerDT_Load;
-			DAODBEngine_definst = (DAO.DBEngine)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("00000100-0000-0010-8000-00AA006D2EA4")));
+			DAODBEngine_definst = new DAO.DBEngine();
 			nf = 0;
 			nflog = 0;
 			InitializeComponent();
