@@ -70,11 +70,11 @@ namespace EpsonManager.Tests
 			return File.ReadAllLines(Path.Combine(driver, name + ".txt"));
 		}
 
-		private string[] Receipt(string file, params string[] lines)
+		private string[] Receipt(params string[] lines)
 		{
-			File.WriteAllText(Path.Combine(folder, file), string.Join("\r\n", lines) + "\r\n");
+			File.WriteAllText(Path.Combine(folder, "SCONTR1x.txt"), string.Join("\r\n", lines) + "\r\n");
 			Pump(10000, () => File.Exists(Path.Combine(driver, "ScoFiscalReceipt.on")));
-			Assert.False(File.Exists(Path.Combine(folder, file)));
+			Assert.False(File.Exists(Path.Combine(folder, "SCONTR1x.txt")));
 			return Commands("ScoFiscalReceipt");
 		}
 
@@ -128,9 +128,47 @@ namespace EpsonManager.Tests
 		public void TimerTurnsReceiptFileIntoFiscalReceipt()
 		{
 			Start();
-			string[] lines = Receipt("SCONTR1x.txt", "T;SCONTRINO;", "S;2;3,00;PANE;1;20261215;", "P;3,00;CON;;;;;;;");
+			string[] lines = Receipt("T;SCONTRINO;", "S;2;3,00;PANE;1;20261215;", "P;3,00;CON;;;;;;;");
 			Assert.Equal(new[] { "printerFiscalReceipt", "beginFiscalReceipt|1", "Printer|1", "printRecMessage|1|1|1|1|SCONTRINO", "printRecItem|1|15/12 PANE|2|1,50|1|1", "printRecSubtotal|1|1", "printRecTotal|1|Contanti|3,00|0|0|1", "closeFiscalReceipt|1" }, lines);
 			Assert.Contains("S;2;3,00;PANE;1;20261215;", form.TextBox1.Text);
+		}
+
+		[Fact]
+		public void SaleLinesAndPaymentKinds()
+		{
+			Start();
+			string[] lines = Receipt("S;2;3,00;PANE;1;20261215;", "S;3;1,00;LATTE;2;20261215;", "S;1;0;OMAGGIO;1;20261215;", "S;1;-2,00;VUOTO;1;20261215;", "S;1;4.50;OLIO;3;20261215;", "N;GRAZIE;", "P;10,00;CON;20,00;CCR;5,00;ASS;1,00;CRE;");
+			Assert.Equal(new[] { "printerFiscalReceipt", "beginFiscalReceipt|1", "Printer|1", "printRecItem|1|15/12 PANE|2|1,50|1|1", "printRecItem|1|15/12 LATTE|1|1,00|2|1", "printRecMessage|1|4|1|1|15/12 OMAGGIO", "printRecRefund|1|VUOTO|1|2,00|1|1", "printRecItem|1|15/12 OLIO|1|4,50|3|1", "printRecMessage|1|3|1|1|GRAZIE", "printRecSubtotal|1|1", "printRecTotal|1|Contanti|10,00|0|0|1", "printRecTotal|1|Carta di credito|20,00|2|1|1", "printRecTotal|1|Assegno|5,00|1|0|1", "printRecTotal|1|Non pagato|1,00|2|0|1", "closeFiscalReceipt|1" }, lines);
+		}
+
+		[Fact]
+		public void RefundDocumentRefundsSalesAndLeavesOutNotes()
+		{
+			Start();
+			string[] lines = Receipt("T;-;0042;", "S;2;5,00;PANE;1;20261215;", "N;GRAZIE;", "P;5,00;CON;;;;;;;");
+			Assert.Contains("printRecMessage|1|4|1|1|PRATICA DI RESO", lines);
+			Assert.Contains("printRecMessage|1|1|1|1|SU DOCUMENTO N.0042", lines);
+			Assert.Contains("printRecRefund|1|15/12 PANE|2|2,50|1|1", lines);
+			Assert.DoesNotContain(lines, line => line.Contains("GRAZIE"));
+		}
+
+		[Fact]
+		public void ReceiptOfAnotherTillIsLeftWhereItIs()
+		{
+			Start();
+			File.WriteAllText(Path.Combine(folder, "SCONTR2x.txt"), "S;1;1,00;PANE;1;20261215;\r\nP;1,00;CON;;;;;;;\r\n");
+			Pump(4000, () => false);
+			Assert.True(File.Exists(Path.Combine(folder, "SCONTR2x.txt")));
+			Assert.False(File.Exists(Path.Combine(driver, "ScoFiscalReceipt.txt")));
+		}
+
+		[Fact]
+		public void DuplicateSettingPrintsACopyAfterTheReceipt()
+		{
+			Environment.SetEnvironmentVariable("SHFPDUP", "S");
+			Start();
+			string[] lines = Receipt("S;1;1,00;PANE;1;20261215;", "P;1,00;CON;;;;;;;");
+			Assert.Equal(new[] { "closeFiscalReceipt|1", "printerCommand", "printDuplicateReceipt|1" }, lines.Skip(lines.Length - 3));
 		}
 
 		[Fact]
