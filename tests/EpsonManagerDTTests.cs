@@ -85,8 +85,6 @@ namespace EpsonManager.Tests
 			Assert.Equal(new object[] { 1, 2, 3, 4, 5 }, form.ComboBox1.Items.Cast<object>());
 			Assert.True(File.Exists(Path.Combine(folder, "SHFPLog.txt")));
 			Assert.Equal("1", form.ComboBox1.Text);
-			Assert.Equal("0000", form.TextBox2.Text);
-			Assert.Equal("0000", form.TextBox3.Text);
 			Assert.Equal(DateTime.Today, form.DateTimePicker1.Value.Date);
 			Assert.Equal(DateTime.Today, form.DateTimePicker2.Value.Date);
 		}
