@@ -414,6 +414,10 @@ namespace EpsonManager
 
 		private void EpsonManagerDT_Activated(object sender, EventArgs e)
 		{
+			if (ComboBox1.SelectedIndex >= 0)
+			{
+				return;
+			}
 			TextBox2.Text = "0000";
 			TextBox3.Text = "0000";
 			ComboBox1.Text = "1";
@@ -545,7 +549,7 @@ namespace EpsonManager
 		{
 			if (Operators.CompareString(Interaction.Environ("SHFPPATH"), "", TextCompare: false) > 0)
 			{
-				string text = "|0|" + Strings.Mid(DateTimePicker2.Value.ToString(), 1, 2) + "|" + Strings.Mid(DateTimePicker2.Value.ToString(), 4, 2) + "|" + Strings.Mid(DateTimePicker2.Value.ToString(), 7, 4) + "|" + Strings.Mid(DateTimePicker2.Value.ToString(), 1, 2) + "|" + Strings.Mid(DateTimePicker2.Value.ToString(), 4, 2) + "|" + Strings.Mid(DateTimePicker2.Value.ToString(), 7, 4) + "|DGFEStored" + Strings.Mid(DateTimePicker2.Value.ToString(), 7, 4) + "|" + Strings.Mid(DateTimePicker2.Value.ToString(), 4, 2) + "|" + Strings.Mid(DateTimePicker2.Value.ToString(), 1, 2) + ".txt";
+				string text = "|0|" + Strings.Mid(DateTimePicker2.Value.ToString(), 1, 2) + "|" + Strings.Mid(DateTimePicker2.Value.ToString(), 4, 2) + "|" + Strings.Mid(DateTimePicker2.Value.ToString(), 7, 4) + "|" + Strings.Mid(DateTimePicker2.Value.ToString(), 1, 2) + "|" + Strings.Mid(DateTimePicker2.Value.ToString(), 4, 2) + "|" + Strings.Mid(DateTimePicker2.Value.ToString(), 7, 4) + "|DGFEStored" + Strings.Mid(DateTimePicker2.Value.ToString(), 7, 4) + Strings.Mid(DateTimePicker2.Value.ToString(), 4, 2) + Strings.Mid(DateTimePicker2.Value.ToString(), 1, 2) + ".txt";
 				string str = TextBox1.Text;
 				System.Windows.Forms.TextBox textBox = TextBox1;
 				textBox.Text = str + "Stampa storico per data\r\n";
@@ -599,13 +603,19 @@ namespace EpsonManager
 			{
 				return;
 			}
-			if (Strings.InStr(Interaction.Environ("SHFPID"), "," + Strings.Mid(text, 7, 1) + ",", CompareMethod.Binary) == 0)
+			while (Strings.InStr(Interaction.Environ("SHFPID"), "," + Strings.Mid(text, 7, 1) + ",", CompareMethod.Binary) == 0)
 			{
-				return;
+				text = FileSystem.Dir();
+				if (Operators.CompareString(text, "", TextCompare: false) <= 0)
+				{
+					return;
+				}
 			}
 			if (Operators.CompareString(Interaction.Environ("SHFPPATH"), "", TextCompare: false) <= 0)
 			{
+				Timer1.Enabled = false;
 				Interaction.MsgBox("La variabile d'ambiente SHFPPATH non è stata impostata!", MsgBoxStyle.Critical, "Errore configurazione");
+				Timer1.Enabled = true;
 				return;
 			}
 			text = FileSystem.Dir("SCONTR" + Strings.Mid(text, 7, 1) + "*.txt");
@@ -658,7 +668,7 @@ namespace EpsonManager
 							num3 = checked(num3 + 1);
 							num4 = 1;
 						}
-						if (Operators.CompareString(TagliaTesto(text2, 2).Trim(), "", TextCompare: false) > 0)
+						else if (Operators.CompareString(TagliaTesto(text2, 2).Trim(), "", TextCompare: false) > 0)
 						{
 							TextBox1.Text = TextBox1.Text + "\"" + TagliaTesto(text2, 2) + "\"\r\n";
 							FileSystem.Print(nf, "printRecMessage|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|1|" + Conversions.ToString(num3) + "|1|" + TagliaTesto(text2, 2) + "\r\n");
@@ -703,7 +713,7 @@ namespace EpsonManager
 								FileSystem.Print(nf, "printRecItem|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + text5 + "|1|" + Conversions.ToString(decimal.Negate(num6)) + "|" + Conversions.ToString(num7) + "|1\r\n");
 								FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " printRecItem|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + text5 + "|1|" + Conversions.ToString(decimal.Negate(num6)) + "|" + Conversions.ToString(num7) + "|1\r\n");
 							}
-							else if (decimal.Compare(Conversion.Int(decimal.Divide(decimal.Multiply(num6, new decimal(100L)), new decimal(num5))), decimal.Divide(decimal.Multiply(num6, new decimal(100L)), new decimal(num5))) == 0)
+							else if (num5 != 0 && decimal.Compare(Conversion.Int(decimal.Divide(decimal.Multiply(num6, new decimal(100L)), new decimal(num5))), decimal.Divide(decimal.Multiply(num6, new decimal(100L)), new decimal(num5))) == 0)
 							{
 								FileSystem.Print(nf, "printRecRefund|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + text6 + text5 + "|" + Conversions.ToString(num5) + "|" + Strings.FormatNumber(decimal.Divide(num6, new decimal(num5)), 2) + "|" + Conversions.ToString(num7) + "|1\r\n");
 								FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " printRecRefund|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + text6 + text5 + "|" + Conversions.ToString(num5) + "|" + Strings.FormatNumber(decimal.Divide(num6, new decimal(num5)), 2) + "|" + Conversions.ToString(num7) + "|1\r\n");
@@ -724,7 +734,7 @@ namespace EpsonManager
 							FileSystem.Print(nf, "printRecMessage|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|4|1|1|" + text6 + text5 + "\r\n");
 							FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + "printRecMessage|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|4|1|1|" + text6 + text5 + "\r\n");
 						}
-						else if (decimal.Compare(Conversion.Int(decimal.Divide(decimal.Multiply(num6, new decimal(100L)), new decimal(num5))), decimal.Divide(decimal.Multiply(num6, new decimal(100L)), new decimal(num5))) == 0)
+						else if (num5 != 0 && decimal.Compare(Conversion.Int(decimal.Divide(decimal.Multiply(num6, new decimal(100L)), new decimal(num5))), decimal.Divide(decimal.Multiply(num6, new decimal(100L)), new decimal(num5))) == 0)
 						{
 							FileSystem.Print(nf, "printRecItem|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + text6 + text5 + "|" + Conversions.ToString(num5) + "|" + Strings.FormatNumber(decimal.Divide(num6, new decimal(num5)), 2) + "|" + Conversions.ToString(num7) + "|1\r\n");
 							FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " printRecItem|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + text6 + text5 + "|" + Conversions.ToString(num5) + "|" + Strings.FormatNumber(decimal.Divide(num6, new decimal(num5)), 2) + "|" + Conversions.ToString(num7) + "|1\r\n");

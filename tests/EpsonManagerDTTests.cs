@@ -79,7 +79,7 @@ namespace EpsonManager.Tests
 		}
 
 		[Fact]
-		public void StartFillsPrinterNumbersOpensLogAndActivatedResetsFields()
+		public void StartFillsPrinterNumbersOpensLogAndFirstActivationResetsFields()
 		{
 			Start();
 			Assert.Equal(new object[] { 1, 2, 3, 4, 5 }, form.ComboBox1.Items.Cast<object>());
@@ -87,6 +87,18 @@ namespace EpsonManager.Tests
 			Assert.Equal("1", form.ComboBox1.Text);
 			Assert.Equal(DateTime.Today, form.DateTimePicker1.Value.Date);
 			Assert.Equal(DateTime.Today, form.DateTimePicker2.Value.Date);
+			form.ComboBox1.Text = "3";
+			int activations = 0;
+			form.Activated += (sender, e) => activations++;
+			using (Form other = new Form())
+			{
+				other.Show();
+				Pump(10000, () => Form.ActiveForm == other);
+			}
+			form.Activate();
+			Pump(10000, () => activations > 0);
+			Assert.True(activations > 0);
+			Assert.Equal("3", form.ComboBox1.Text);
 		}
 
 		[Fact]
@@ -119,7 +131,7 @@ namespace EpsonManager.Tests
 			Start();
 			form.DateTimePicker2.Value = new DateTime(2026, 3, 7);
 			form.Button6.PerformClick();
-			Assert.Equal(new[] { "printerCommand", "Printer|1", "queryEjContent|1|0|07|03|2026|07|03|2026|DGFEStored2026|03|07.txt", "displayText|1|Stampa storico per data" }, Commands("ScoQueryEjContent"));
+			Assert.Equal(new[] { "printerCommand", "Printer|1", "queryEjContent|1|0|07|03|2026|07|03|2026|DGFEStored20260307.txt", "displayText|1|Stampa storico per data" }, Commands("ScoQueryEjContent"));
 		}
 
 		[Fact]
@@ -158,6 +170,10 @@ namespace EpsonManager.Tests
 			Pump(4000, () => false);
 			Assert.True(File.Exists(Path.Combine(folder, "SCONTR2x.txt")));
 			Assert.False(File.Exists(Path.Combine(driver, "ScoFiscalReceipt.txt")));
+			string[] lines = Receipt("S;1;2,00;LATTE;1;20261215;", "P;2,00;CON;;;;;;;");
+			Assert.Contains("printRecItem|1|15/12 LATTE|1|2,00|1|1", lines);
+			Assert.DoesNotContain(lines, line => line.Contains("PANE"));
+			Assert.True(File.Exists(Path.Combine(folder, "SCONTR2x.txt")));
 		}
 
 		[Fact]
