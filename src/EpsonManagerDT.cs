@@ -312,7 +312,7 @@ namespace EpsonManager
 		public string Sistema(ref object Testo, ref short Tipo)
 		{
 			object expression = "";
-			if (Information.IsDBNull(RuntimeHelpers.GetObjectValue(Testo)))
+			if (Information.IsDBNull(Testo))
 			{
 				Testo = " ";
 			}
@@ -320,7 +320,7 @@ namespace EpsonManager
 			{
 				Testo = Strings.Trim(Conversions.ToString(Testo));
 			}
-			short num = checked((short)Strings.Len(RuntimeHelpers.GetObjectValue(Testo)));
+			short num = checked((short)Strings.Len(Testo));
 			for (short num2 = 1; num2 <= num; num2 = checked((short)(num2 + 1)))
 			{
 				string str = Strings.UCase(Strings.Mid(Conversions.ToString(Testo), num2, 1));
@@ -359,7 +359,7 @@ namespace EpsonManager
 					}
 					else if (Operators.CompareString(str, ".", TextCompare: false) == 0)
 					{
-						if (num2 == checked(Strings.Len(RuntimeHelpers.GetObjectValue(Testo)) - 2))
+						if (num2 == checked(Strings.Len(Testo) - 2))
 						{
 							expression = Operators.AddObject(expression, ",");
 						}
@@ -450,9 +450,7 @@ namespace EpsonManager
 		{
 			if (Operators.CompareString(Interaction.Environ("SHFPPATH"), "", TextCompare: false) > 0)
 			{
-				string str = TextBox1.Text;
-				System.Windows.Forms.TextBox textBox = TextBox1;
-				textBox.Text = str + "Invio testo di prova\r\n";
+				TextBox1.Text = TextBox1.Text + "Invio testo di prova\r\n";
 				FileSystem.Print(nflog, "Invio testo di prova al display\r\n");
 				nf = FileSystem.FreeFile();
 				FileSystem.FileOpen(nf, Interaction.Environ("SHFPPATH") + "\\ScoDisplay.txt", OpenMode.Output, OpenAccess.Default, OpenShare.Default, -1);
@@ -487,9 +485,7 @@ namespace EpsonManager
 		{
 			if (Operators.CompareString(Interaction.Environ("SHFPPATH"), "", TextCompare: false) > 0)
 			{
-				string str = TextBox1.Text;
-				System.Windows.Forms.TextBox textBox = TextBox1;
-				textBox.Text = str + "Richiesta chiusura giornaliera\r\n";
+				TextBox1.Text = TextBox1.Text + "Richiesta chiusura giornaliera\r\n";
 				FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " Richiesta chiusura giornaliera\r\n");
 				nf = FileSystem.FreeFile();
 				FileSystem.FileOpen(nf, Interaction.Environ("SHFPPATH") + "\\ScoZReport.txt", OpenMode.Output, OpenAccess.Default, OpenShare.Default, -1);
@@ -518,9 +514,7 @@ namespace EpsonManager
 		{
 			if (Operators.CompareString(Interaction.Environ("SHFPPATH"), "", TextCompare: false) > 0)
 			{
-				string str = TextBox1.Text;
-				System.Windows.Forms.TextBox textBox = TextBox1;
-				textBox.Text = str + "Richiesta lettura giornale finanziario\r\n";
+				TextBox1.Text = TextBox1.Text + "Richiesta lettura giornale finanziario\r\n";
 				FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " Richiesta lettura giornale finanziario\r\n");
 				nf = FileSystem.FreeFile();
 				FileSystem.FileOpen(nf, Interaction.Environ("SHFPPATH") + "\\ScoXReport.txt", OpenMode.Output, OpenAccess.Default, OpenShare.Default, -1);
@@ -550,9 +544,7 @@ namespace EpsonManager
 			if (Operators.CompareString(Interaction.Environ("SHFPPATH"), "", TextCompare: false) > 0)
 			{
 				string text = "|0|" + Strings.Mid(DateTimePicker2.Value.ToString(), 1, 2) + "|" + Strings.Mid(DateTimePicker2.Value.ToString(), 4, 2) + "|" + Strings.Mid(DateTimePicker2.Value.ToString(), 7, 4) + "|" + Strings.Mid(DateTimePicker2.Value.ToString(), 1, 2) + "|" + Strings.Mid(DateTimePicker2.Value.ToString(), 4, 2) + "|" + Strings.Mid(DateTimePicker2.Value.ToString(), 7, 4) + "|DGFEStored" + Strings.Mid(DateTimePicker2.Value.ToString(), 7, 4) + Strings.Mid(DateTimePicker2.Value.ToString(), 4, 2) + Strings.Mid(DateTimePicker2.Value.ToString(), 1, 2) + ".txt";
-				string str = TextBox1.Text;
-				System.Windows.Forms.TextBox textBox = TextBox1;
-				textBox.Text = str + "Stampa storico per data\r\n";
+				TextBox1.Text = TextBox1.Text + "Stampa storico per data\r\n";
 				FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " Stampa storico per data\r\n");
 				nf = FileSystem.FreeFile();
 				FileSystem.FileOpen(nf, Interaction.Environ("SHFPPATH") + "\\ScoQueryEjContent.txt", OpenMode.Output, OpenAccess.Default, OpenShare.Default, -1);
@@ -768,20 +760,19 @@ namespace EpsonManager
 						text7 = "printRecTotal|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|";
 						if (Operators.CompareString(Strings.Trim(array[1]), "", TextCompare: false) == 0)
 						{
-							string left = array[0];
-							if (Operators.CompareString(left, "CON", TextCompare: false) == 0)
+							if (Operators.CompareString(array[0], "CON", TextCompare: false) == 0)
 							{
 								text7 = text7 + "Contanti|" + Conversions.ToString(array2[0]) + "|0|0|1";
 							}
-							else if (Operators.CompareString(left, "CCR", TextCompare: false) == 0)
+							else if (Operators.CompareString(array[0], "CCR", TextCompare: false) == 0)
 							{
 								text7 = text7 + "Carta di credito|" + Conversions.ToString(array2[0]) + "|2|1|1";
 							}
-							else if (Operators.CompareString(left, "ASS", TextCompare: false) == 0)
+							else if (Operators.CompareString(array[0], "ASS", TextCompare: false) == 0)
 							{
 								text7 = text7 + "Assegno|" + Conversions.ToString(array2[0]) + "|1|0|1";
 							}
-							else if (Operators.CompareString(left, "CRE", TextCompare: false) == 0)
+							else if (Operators.CompareString(array[0], "CRE", TextCompare: false) == 0)
 							{
 								text7 = text7 + "Non pagato|" + Conversions.ToString(array2[0]) + "|2|0|1";
 							}
@@ -797,20 +788,19 @@ namespace EpsonManager
 								if (Operators.CompareString(array[num], "", TextCompare: false) > 0)
 								{
 									text7 = "printRecTotal|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|";
-									string left2 = array[num];
-									if (Operators.CompareString(left2, "CON", TextCompare: false) == 0)
+									if (Operators.CompareString(array[num], "CON", TextCompare: false) == 0)
 									{
 										text7 = text7 + "Contanti|" + Conversions.ToString(array2[num]) + "|0|0|1";
 									}
-									else if (Operators.CompareString(left2, "CCR", TextCompare: false) == 0)
+									else if (Operators.CompareString(array[num], "CCR", TextCompare: false) == 0)
 									{
 										text7 = text7 + "Carta di credito|" + Conversions.ToString(array2[num]) + "|2|1|1";
 									}
-									else if (Operators.CompareString(left2, "ASS", TextCompare: false) == 0)
+									else if (Operators.CompareString(array[num], "ASS", TextCompare: false) == 0)
 									{
 										text7 = text7 + "Assegno|" + Conversions.ToString(array2[num]) + "|1|0|1";
 									}
-									else if (Operators.CompareString(left2, "CRE", TextCompare: false) == 0)
+									else if (Operators.CompareString(array[num], "CRE", TextCompare: false) == 0)
 									{
 										text7 = text7 + "Non pagato|" + Conversions.ToString(array2[num]) + "|2|0|1";
 									}
