@@ -571,34 +571,34 @@ namespace EpsonManager
 		[MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.NoOptimization)]
 		private void Timer1_Tick(object sender, EventArgs e)
 		{
-			string text = "";
-			string text2 = "";
-			string[] array = new string[4];
-			decimal[] array2 = new decimal[4];
-			string text3 = "";
-			string text7 = "";
-			int num = 0;
-			int num2 = 0;
-			int num3 = 0;
-			int num4 = 0;
-			int num5 = 0;
-			decimal num6 = default(decimal);
-			string text5 = "";
-			string text6 = " ";
-			int num7 = 0;
-			string text8;
+			string receiptFile = "";
+			string line = "";
+			string[] paymentKinds = new string[4];
+			decimal[] paymentAmounts = new decimal[4];
+			string recordType = "";
+			string totalCommand = "";
+			int payment = 0;
+			int lineIndex = 0;
+			int messageIndex = 0;
+			int refundDocument = 0;
+			int quantity = 0;
+			decimal amount = default(decimal);
+			string description = "";
+			string itemDate = " ";
+			int department = 0;
+			string documentNumber;
 			object Testo;
 			short Tipo;
 			string[] lines = new string[1001];
-			text = FileSystem.Dir("SCONTR*.txt");
-			if (Operators.CompareString(text, "", TextCompare: false) <= 0)
+			receiptFile = FileSystem.Dir("SCONTR*.txt");
+			if (Operators.CompareString(receiptFile, "", TextCompare: false) <= 0)
 			{
 				return;
 			}
-			while (Strings.InStr(Interaction.Environ("SHFPID"), "," + Strings.Mid(text, 7, 1) + ",", CompareMethod.Binary) == 0)
+			while (Strings.InStr(Interaction.Environ("SHFPID"), "," + Strings.Mid(receiptFile, 7, 1) + ",", CompareMethod.Binary) == 0)
 			{
-				text = FileSystem.Dir();
-				if (Operators.CompareString(text, "", TextCompare: false) <= 0)
+				receiptFile = FileSystem.Dir();
+				if (Operators.CompareString(receiptFile, "", TextCompare: false) <= 0)
 				{
 					return;
 				}
@@ -610,23 +610,23 @@ namespace EpsonManager
 				Timer1.Enabled = true;
 				return;
 			}
-			text = FileSystem.Dir("SCONTR" + Strings.Mid(text, 7, 1) + "*.txt");
-			while (Operators.CompareString(text, "", TextCompare: false) > 0)
+			receiptFile = FileSystem.Dir("SCONTR" + Strings.Mid(receiptFile, 7, 1) + "*.txt");
+			while (Operators.CompareString(receiptFile, "", TextCompare: false) > 0)
 			{
-				num2 = 0;
+				lineIndex = 0;
 				do
 				{
-					lines[num2] = "";
-					num2 = checked(num2 + 1);
+					lines[lineIndex] = "";
+					lineIndex = checked(lineIndex + 1);
 				}
-				while (num2 <= 1000);
+				while (lineIndex <= 1000);
 				nf = FileSystem.FreeFile();
-				FileSystem.FileOpen(nf, text, OpenMode.Input, OpenAccess.Default, OpenShare.Default, -1);
-				num2 = 0;
+				FileSystem.FileOpen(nf, receiptFile, OpenMode.Input, OpenAccess.Default, OpenShare.Default, -1);
+				lineIndex = 0;
 				while (!FileSystem.EOF(nf))
 				{
-					lines[num2] = FileSystem.LineInput(nf);
-					num2 = checked(num2 + 1);
+					lines[lineIndex] = FileSystem.LineInput(nf);
+					lineIndex = checked(lineIndex + 1);
 				}
 				FileSystem.FileClose(nf);
 				nf = FileSystem.FreeFile();
@@ -637,184 +637,184 @@ namespace EpsonManager
 				FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " printerFiscalReceipt\r\n");
 				FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " beginFiscalReceipt|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "\r\n");
 				FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " Printer|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "\r\n");
-				num2 = 0;
-				num3 = 1;
-				num4 = 0;
-				while (Operators.CompareString(lines[num2], "", TextCompare: false) > 0)
+				lineIndex = 0;
+				messageIndex = 1;
+				refundDocument = 0;
+				while (Operators.CompareString(lines[lineIndex], "", TextCompare: false) > 0)
 				{
-					text2 = lines[num2];
-					text3 = Strings.Left(text2, 1);
-					switch (text3)
+					line = lines[lineIndex];
+					recordType = Strings.Left(line, 1);
+					switch (recordType)
 					{
 					case "T":
 					case "I":
 					case "I1":
-						if (Operators.CompareString(TagliaTesto(text2, 2), "-", TextCompare: false) == 0)
+						if (Operators.CompareString(TagliaTesto(line, 2), "-", TextCompare: false) == 0)
 						{
-							text8 = TagliaTesto(text2, 3);
+							documentNumber = TagliaTesto(line, 3);
 							FileSystem.Print(nf, "printRecMessage|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|4|1|1|PRATICA DI RESO\r\n");
 							FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + "printRecMessage|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|4|1|1|PRATICA DI RESO\r\n");
-							TextBox1.Text = TextBox1.Text + "\"" + TagliaTesto(text2, 2) + "\"\r\n";
-							FileSystem.Print(nf, "printRecMessage|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|1|" + Conversions.ToString(num3) + "|1|SU DOCUMENTO N." + text8 + "\r\n");
-							FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + "printRecMessage|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|1|" + Conversions.ToString(num3) + "|1|SU DOCUMENTO N." + text8 + "\r\n");
-							num3 = checked(num3 + 1);
-							num4 = 1;
+							TextBox1.Text = TextBox1.Text + "\"" + TagliaTesto(line, 2) + "\"\r\n";
+							FileSystem.Print(nf, "printRecMessage|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|1|" + Conversions.ToString(messageIndex) + "|1|SU DOCUMENTO N." + documentNumber + "\r\n");
+							FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + "printRecMessage|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|1|" + Conversions.ToString(messageIndex) + "|1|SU DOCUMENTO N." + documentNumber + "\r\n");
+							messageIndex = checked(messageIndex + 1);
+							refundDocument = 1;
 						}
-						else if (Operators.CompareString(TagliaTesto(text2, 2).Trim(), "", TextCompare: false) > 0)
+						else if (Operators.CompareString(TagliaTesto(line, 2).Trim(), "", TextCompare: false) > 0)
 						{
-							TextBox1.Text = TextBox1.Text + "\"" + TagliaTesto(text2, 2) + "\"\r\n";
-							FileSystem.Print(nf, "printRecMessage|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|1|" + Conversions.ToString(num3) + "|1|" + TagliaTesto(text2, 2) + "\r\n");
-							FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + "printRecMessage|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|1|" + Conversions.ToString(num3) + "|1|" + TagliaTesto(text2, 2) + "\r\n");
-							num3 = checked(num3 + 1);
+							TextBox1.Text = TextBox1.Text + "\"" + TagliaTesto(line, 2) + "\"\r\n";
+							FileSystem.Print(nf, "printRecMessage|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|1|" + Conversions.ToString(messageIndex) + "|1|" + TagliaTesto(line, 2) + "\r\n");
+							FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + "printRecMessage|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|1|" + Conversions.ToString(messageIndex) + "|1|" + TagliaTesto(line, 2) + "\r\n");
+							messageIndex = checked(messageIndex + 1);
 						}
 						break;
 					case "C":
-						TextBox1.Text = TextBox1.Text + "\"" + TagliaTesto(text2, 2) + "\"\r\n";
-						FileSystem.Print(nf, "printRecMessage|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|1|" + Conversions.ToString(num3) + "|1|P.I./C.F " + TagliaTesto(text2, 2) + "\r\n");
-						FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + "printRecMessage|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|1|" + Conversions.ToString(num3) + "|1|P.I./C.F. " + TagliaTesto(text2, 2) + "\r\n");
-						num3 = checked(num3 + 1);
+						TextBox1.Text = TextBox1.Text + "\"" + TagliaTesto(line, 2) + "\"\r\n";
+						FileSystem.Print(nf, "printRecMessage|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|1|" + Conversions.ToString(messageIndex) + "|1|P.I./C.F " + TagliaTesto(line, 2) + "\r\n");
+						FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + "printRecMessage|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|1|" + Conversions.ToString(messageIndex) + "|1|P.I./C.F. " + TagliaTesto(line, 2) + "\r\n");
+						messageIndex = checked(messageIndex + 1);
 						break;
 					case "N":
-						if (num4 == 0)
+						if (refundDocument == 0)
 						{
-							TextBox1.Text = TextBox1.Text + "\"" + TagliaTesto(text2, 2) + "\"\r\n";
-							FileSystem.Print(nf, "printRecMessage|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|3|1|1|" + TagliaTesto(text2, 2) + "\r\n");
-							FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + "printRecMessage|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|3|1|1|" + TagliaTesto(text2, 2) + "\r\n");
+							TextBox1.Text = TextBox1.Text + "\"" + TagliaTesto(line, 2) + "\"\r\n";
+							FileSystem.Print(nf, "printRecMessage|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|3|1|1|" + TagliaTesto(line, 2) + "\r\n");
+							FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + "printRecMessage|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|3|1|1|" + TagliaTesto(line, 2) + "\r\n");
 						}
 						break;
 					case "S":
-						num5 = checked((int)Math.Round(Conversion.Val(TagliaTesto(text2, 2))));
-						Testo = TagliaTesto(text2, 3);
+						quantity = checked((int)Math.Round(Conversion.Val(TagliaTesto(line, 2))));
+						Testo = TagliaTesto(line, 3);
 						Tipo = 2;
-						num6 = Conversions.ToDecimal(Sistema(ref Testo, ref Tipo));
-						text5 = TagliaTesto(text2, 4);
-						num7 = checked((int)Math.Round(Conversion.Val(TagliaTesto(text2, 5))));
-						text6 = TagliaTesto(text2, 6);
-						if (Operators.CompareString(Strings.Trim(text6), "", TextCompare: false) == 0)
+						amount = Conversions.ToDecimal(Sistema(ref Testo, ref Tipo));
+						description = TagliaTesto(line, 4);
+						department = checked((int)Math.Round(Conversion.Val(TagliaTesto(line, 5))));
+						itemDate = TagliaTesto(line, 6);
+						if (Operators.CompareString(Strings.Trim(itemDate), "", TextCompare: false) == 0)
 						{
-							text6 = "";
+							itemDate = "";
 						}
 						else
 						{
-							text6 = Strings.Mid(text6, 7, 2) + "/" + Strings.Mid(text6, 5, 2) + " ";
+							itemDate = Strings.Mid(itemDate, 7, 2) + "/" + Strings.Mid(itemDate, 5, 2) + " ";
 						}
-						if (num4 == 1)
+						if (refundDocument == 1)
 						{
-							if (decimal.Compare(num6, 0m) < 0)
+							if (decimal.Compare(amount, 0m) < 0)
 							{
-								FileSystem.Print(nf, "printRecItem|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + text5 + "|1|" + Conversions.ToString(decimal.Negate(num6)) + "|" + Conversions.ToString(num7) + "|1\r\n");
-								FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " printRecItem|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + text5 + "|1|" + Conversions.ToString(decimal.Negate(num6)) + "|" + Conversions.ToString(num7) + "|1\r\n");
+								FileSystem.Print(nf, "printRecItem|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + description + "|1|" + Conversions.ToString(decimal.Negate(amount)) + "|" + Conversions.ToString(department) + "|1\r\n");
+								FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " printRecItem|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + description + "|1|" + Conversions.ToString(decimal.Negate(amount)) + "|" + Conversions.ToString(department) + "|1\r\n");
 							}
-							else if (num5 != 0 && decimal.Compare(Conversion.Int(decimal.Divide(decimal.Multiply(num6, new decimal(100L)), new decimal(num5))), decimal.Divide(decimal.Multiply(num6, new decimal(100L)), new decimal(num5))) == 0)
+							else if (quantity != 0 && decimal.Compare(Conversion.Int(decimal.Divide(decimal.Multiply(amount, new decimal(100L)), new decimal(quantity))), decimal.Divide(decimal.Multiply(amount, new decimal(100L)), new decimal(quantity))) == 0)
 							{
-								FileSystem.Print(nf, "printRecRefund|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + text6 + text5 + "|" + Conversions.ToString(num5) + "|" + Strings.FormatNumber(decimal.Divide(num6, new decimal(num5)), 2) + "|" + Conversions.ToString(num7) + "|1\r\n");
-								FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " printRecRefund|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + text6 + text5 + "|" + Conversions.ToString(num5) + "|" + Strings.FormatNumber(decimal.Divide(num6, new decimal(num5)), 2) + "|" + Conversions.ToString(num7) + "|1\r\n");
+								FileSystem.Print(nf, "printRecRefund|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + itemDate + description + "|" + Conversions.ToString(quantity) + "|" + Strings.FormatNumber(decimal.Divide(amount, new decimal(quantity)), 2) + "|" + Conversions.ToString(department) + "|1\r\n");
+								FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " printRecRefund|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + itemDate + description + "|" + Conversions.ToString(quantity) + "|" + Strings.FormatNumber(decimal.Divide(amount, new decimal(quantity)), 2) + "|" + Conversions.ToString(department) + "|1\r\n");
 							}
 							else
 							{
-								FileSystem.Print(nf, "printRecRefund|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + text6 + text5 + "|1|" + Conversions.ToString(num6) + "|" + Conversions.ToString(num7) + "|1\r\n");
-								FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " printRecRefund|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + text6 + text5 + "|1|" + Conversions.ToString(num6) + "|" + Conversions.ToString(num7) + "|1\r\n");
+								FileSystem.Print(nf, "printRecRefund|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + itemDate + description + "|1|" + Conversions.ToString(amount) + "|" + Conversions.ToString(department) + "|1\r\n");
+								FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " printRecRefund|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + itemDate + description + "|1|" + Conversions.ToString(amount) + "|" + Conversions.ToString(department) + "|1\r\n");
 							}
 						}
-						else if (decimal.Compare(num6, 0m) < 0)
+						else if (decimal.Compare(amount, 0m) < 0)
 						{
-							FileSystem.Print(nf, "printRecRefund|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + text5 + "|1|" + Conversions.ToString(decimal.Negate(num6)) + "|" + Conversions.ToString(num7) + "|1\r\n");
-							FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " printRecRefund|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + text5 + "|1|" + Conversions.ToString(decimal.Negate(num6)) + "|" + Conversions.ToString(num7) + "|1\r\n");
+							FileSystem.Print(nf, "printRecRefund|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + description + "|1|" + Conversions.ToString(decimal.Negate(amount)) + "|" + Conversions.ToString(department) + "|1\r\n");
+							FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " printRecRefund|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + description + "|1|" + Conversions.ToString(decimal.Negate(amount)) + "|" + Conversions.ToString(department) + "|1\r\n");
 						}
-						else if (decimal.Compare(num6, 0m) == 0)
+						else if (decimal.Compare(amount, 0m) == 0)
 						{
-							FileSystem.Print(nf, "printRecMessage|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|4|1|1|" + text6 + text5 + "\r\n");
-							FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + "printRecMessage|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|4|1|1|" + text6 + text5 + "\r\n");
+							FileSystem.Print(nf, "printRecMessage|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|4|1|1|" + itemDate + description + "\r\n");
+							FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + "printRecMessage|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|4|1|1|" + itemDate + description + "\r\n");
 						}
-						else if (num5 != 0 && decimal.Compare(Conversion.Int(decimal.Divide(decimal.Multiply(num6, new decimal(100L)), new decimal(num5))), decimal.Divide(decimal.Multiply(num6, new decimal(100L)), new decimal(num5))) == 0)
+						else if (quantity != 0 && decimal.Compare(Conversion.Int(decimal.Divide(decimal.Multiply(amount, new decimal(100L)), new decimal(quantity))), decimal.Divide(decimal.Multiply(amount, new decimal(100L)), new decimal(quantity))) == 0)
 						{
-							FileSystem.Print(nf, "printRecItem|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + text6 + text5 + "|" + Conversions.ToString(num5) + "|" + Strings.FormatNumber(decimal.Divide(num6, new decimal(num5)), 2) + "|" + Conversions.ToString(num7) + "|1\r\n");
-							FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " printRecItem|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + text6 + text5 + "|" + Conversions.ToString(num5) + "|" + Strings.FormatNumber(decimal.Divide(num6, new decimal(num5)), 2) + "|" + Conversions.ToString(num7) + "|1\r\n");
+							FileSystem.Print(nf, "printRecItem|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + itemDate + description + "|" + Conversions.ToString(quantity) + "|" + Strings.FormatNumber(decimal.Divide(amount, new decimal(quantity)), 2) + "|" + Conversions.ToString(department) + "|1\r\n");
+							FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " printRecItem|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + itemDate + description + "|" + Conversions.ToString(quantity) + "|" + Strings.FormatNumber(decimal.Divide(amount, new decimal(quantity)), 2) + "|" + Conversions.ToString(department) + "|1\r\n");
 						}
 						else
 						{
-							FileSystem.Print(nf, "printRecItem|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + text6 + text5 + "|1|" + Conversions.ToString(num6) + "|" + Conversions.ToString(num7) + "|1\r\n");
-							FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " printRecItem|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + text6 + text5 + "|1|" + Conversions.ToString(num6) + "|" + Conversions.ToString(num7) + "|1\r\n");
+							FileSystem.Print(nf, "printRecItem|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + itemDate + description + "|1|" + Conversions.ToString(amount) + "|" + Conversions.ToString(department) + "|1\r\n");
+							FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " printRecItem|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + itemDate + description + "|1|" + Conversions.ToString(amount) + "|" + Conversions.ToString(department) + "|1\r\n");
 						}
-						TextBox1.Text = TextBox1.Text + text2 + "\r\n";
+						TextBox1.Text = TextBox1.Text + line + "\r\n";
 						break;
 					case "P":
 						FileSystem.Print(nf, "printRecSubtotal|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|1\r\n");
 						FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + "printRecSubtotal|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|1\r\n");
-						Testo = TagliaTesto(text2, 2);
+						Testo = TagliaTesto(line, 2);
 						Tipo = 1;
-						array2[0] = Conversions.ToDecimal(Sistema(ref Testo, ref Tipo));
-						array[0] = TagliaTesto(text2, 3);
-						Testo = TagliaTesto(text2, 4);
+						paymentAmounts[0] = Conversions.ToDecimal(Sistema(ref Testo, ref Tipo));
+						paymentKinds[0] = TagliaTesto(line, 3);
+						Testo = TagliaTesto(line, 4);
 						Tipo = 1;
-						array2[1] = Conversions.ToDecimal(Sistema(ref Testo, ref Tipo));
-						array[1] = TagliaTesto(text2, 5);
-						Testo = TagliaTesto(text2, 6);
+						paymentAmounts[1] = Conversions.ToDecimal(Sistema(ref Testo, ref Tipo));
+						paymentKinds[1] = TagliaTesto(line, 5);
+						Testo = TagliaTesto(line, 6);
 						Tipo = 1;
-						array2[2] = Conversions.ToDecimal(Sistema(ref Testo, ref Tipo));
-						array[2] = TagliaTesto(text2, 7);
-						Testo = TagliaTesto(text2, 8);
+						paymentAmounts[2] = Conversions.ToDecimal(Sistema(ref Testo, ref Tipo));
+						paymentKinds[2] = TagliaTesto(line, 7);
+						Testo = TagliaTesto(line, 8);
 						Tipo = 1;
-						array2[3] = Conversions.ToDecimal(Sistema(ref Testo, ref Tipo));
-						array[3] = TagliaTesto(text2, 9);
-						text7 = "printRecTotal|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|";
-						if (Operators.CompareString(Strings.Trim(array[1]), "", TextCompare: false) == 0)
+						paymentAmounts[3] = Conversions.ToDecimal(Sistema(ref Testo, ref Tipo));
+						paymentKinds[3] = TagliaTesto(line, 9);
+						totalCommand = "printRecTotal|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|";
+						if (Operators.CompareString(Strings.Trim(paymentKinds[1]), "", TextCompare: false) == 0)
 						{
-							if (Operators.CompareString(array[0], "CON", TextCompare: false) == 0)
+							if (Operators.CompareString(paymentKinds[0], "CON", TextCompare: false) == 0)
 							{
-								text7 = text7 + "Contanti|" + Conversions.ToString(array2[0]) + "|0|0|1";
+								totalCommand = totalCommand + "Contanti|" + Conversions.ToString(paymentAmounts[0]) + "|0|0|1";
 							}
-							else if (Operators.CompareString(array[0], "CCR", TextCompare: false) == 0)
+							else if (Operators.CompareString(paymentKinds[0], "CCR", TextCompare: false) == 0)
 							{
-								text7 = text7 + "Carta di credito|" + Conversions.ToString(array2[0]) + "|2|1|1";
+								totalCommand = totalCommand + "Carta di credito|" + Conversions.ToString(paymentAmounts[0]) + "|2|1|1";
 							}
-							else if (Operators.CompareString(array[0], "ASS", TextCompare: false) == 0)
+							else if (Operators.CompareString(paymentKinds[0], "ASS", TextCompare: false) == 0)
 							{
-								text7 = text7 + "Assegno|" + Conversions.ToString(array2[0]) + "|1|0|1";
+								totalCommand = totalCommand + "Assegno|" + Conversions.ToString(paymentAmounts[0]) + "|1|0|1";
 							}
-							else if (Operators.CompareString(array[0], "CRE", TextCompare: false) == 0)
+							else if (Operators.CompareString(paymentKinds[0], "CRE", TextCompare: false) == 0)
 							{
-								text7 = text7 + "Non pagato|" + Conversions.ToString(array2[0]) + "|2|0|1";
+								totalCommand = totalCommand + "Non pagato|" + Conversions.ToString(paymentAmounts[0]) + "|2|0|1";
 							}
-							TextBox1.Text = TextBox1.Text + text7 + "\r\n";
-							FileSystem.Print(nf, text7 + "\r\n");
-							FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + text7 + "\r\n");
+							TextBox1.Text = TextBox1.Text + totalCommand + "\r\n";
+							FileSystem.Print(nf, totalCommand + "\r\n");
+							FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + totalCommand + "\r\n");
 						}
 						else
 						{
-							num = 0;
+							payment = 0;
 							do
 							{
-								if (Operators.CompareString(array[num], "", TextCompare: false) > 0)
+								if (Operators.CompareString(paymentKinds[payment], "", TextCompare: false) > 0)
 								{
-									text7 = "printRecTotal|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|";
-									if (Operators.CompareString(array[num], "CON", TextCompare: false) == 0)
+									totalCommand = "printRecTotal|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|";
+									if (Operators.CompareString(paymentKinds[payment], "CON", TextCompare: false) == 0)
 									{
-										text7 = text7 + "Contanti|" + Conversions.ToString(array2[num]) + "|0|0|1";
+										totalCommand = totalCommand + "Contanti|" + Conversions.ToString(paymentAmounts[payment]) + "|0|0|1";
 									}
-									else if (Operators.CompareString(array[num], "CCR", TextCompare: false) == 0)
+									else if (Operators.CompareString(paymentKinds[payment], "CCR", TextCompare: false) == 0)
 									{
-										text7 = text7 + "Carta di credito|" + Conversions.ToString(array2[num]) + "|2|1|1";
+										totalCommand = totalCommand + "Carta di credito|" + Conversions.ToString(paymentAmounts[payment]) + "|2|1|1";
 									}
-									else if (Operators.CompareString(array[num], "ASS", TextCompare: false) == 0)
+									else if (Operators.CompareString(paymentKinds[payment], "ASS", TextCompare: false) == 0)
 									{
-										text7 = text7 + "Assegno|" + Conversions.ToString(array2[num]) + "|1|0|1";
+										totalCommand = totalCommand + "Assegno|" + Conversions.ToString(paymentAmounts[payment]) + "|1|0|1";
 									}
-									else if (Operators.CompareString(array[num], "CRE", TextCompare: false) == 0)
+									else if (Operators.CompareString(paymentKinds[payment], "CRE", TextCompare: false) == 0)
 									{
-										text7 = text7 + "Non pagato|" + Conversions.ToString(array2[num]) + "|2|0|1";
+										totalCommand = totalCommand + "Non pagato|" + Conversions.ToString(paymentAmounts[payment]) + "|2|0|1";
 									}
-									TextBox1.Text = TextBox1.Text + text7 + "\r\n";
-									FileSystem.Print(nf, text7 + "\r\n");
-									FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + text7 + "\r\n");
+									TextBox1.Text = TextBox1.Text + totalCommand + "\r\n";
+									FileSystem.Print(nf, totalCommand + "\r\n");
+									FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + totalCommand + "\r\n");
 								}
-								num = checked(num + 1);
+								payment = checked(payment + 1);
 							}
-							while (num <= 3);
+							while (payment <= 3);
 						}
 						break;
 					}
-					num2 = checked(num2 + 1);
+					lineIndex = checked(lineIndex + 1);
 				}
 				FileSystem.Print(nf, "closeFiscalReceipt|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "\r\n");
 				FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + "closeFiscalReceipt|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "\r\n");
@@ -828,12 +828,12 @@ namespace EpsonManager
 					FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " printDuplicateReceipt|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "\r\n");
 				}
 				FileSystem.FileClose(nf);
-				FileSystem.Kill(text);
+				FileSystem.Kill(receiptFile);
 				nf = FileSystem.FreeFile();
 				FileSystem.FileOpen(nf, Interaction.Environ("SHFPPATH") + "\\ScoFiscalReceipt.on", OpenMode.Output, OpenAccess.Default, OpenShare.Default, -1);
 				FileSystem.Print(nf, "DRIVER_TOKEN_PLACEHOLDER\r\n");
 				FileSystem.FileClose(nf);
-				text = FileSystem.Dir("SCONTR" + Strings.Mid(text, 7, 1) + "*.txt");
+				receiptFile = FileSystem.Dir("SCONTR" + Strings.Mid(receiptFile, 7, 1) + "*.txt");
 			}
 			Timer1.Interval = 3000;
 		}
