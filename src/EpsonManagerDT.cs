@@ -311,7 +311,7 @@ namespace EpsonManager
 
 		public string Sistema(ref object Testo, ref short Tipo)
 		{
-			object expression = "";
+			object result = "";
 			if (Information.IsDBNull(Testo))
 			{
 				Testo = " ";
@@ -320,93 +320,93 @@ namespace EpsonManager
 			{
 				Testo = Strings.Trim(Conversions.ToString(Testo));
 			}
-			short num = checked((short)Strings.Len(Testo));
-			for (short num2 = 1; num2 <= num; num2 = checked((short)(num2 + 1)))
+			short length = checked((short)Strings.Len(Testo));
+			for (short position = 1; position <= length; position = checked((short)(position + 1)))
 			{
-				string str = Strings.UCase(Strings.Mid(Conversions.ToString(Testo), num2, 1));
-				bool isDigit = Operators.CompareString(str, "0", TextCompare: false) >= 0 && Operators.CompareString(str, "9", TextCompare: false) <= 0;
+				string character = Strings.UCase(Strings.Mid(Conversions.ToString(Testo), position, 1));
+				bool isDigit = Operators.CompareString(character, "0", TextCompare: false) >= 0 && Operators.CompareString(character, "9", TextCompare: false) <= 0;
 				switch (Tipo)
 				{
 				case 0:
-					if (Operators.CompareString(str, "'", TextCompare: false) != 0)
+					if (Operators.CompareString(character, "'", TextCompare: false) != 0)
 					{
-						expression = Operators.AddObject(expression, str);
+						result = Operators.AddObject(result, character);
 					}
 					else
 					{
-						expression = Operators.AddObject(expression, "´");
+						result = Operators.AddObject(result, "´");
 					}
 					break;
 				case 1:
 				case 3:
-					if (isDigit || Operators.CompareString(str, ",", TextCompare: false) == 0 || Operators.CompareString(str, "-", TextCompare: false) == 0 || Operators.CompareString(str, ".", TextCompare: false) == 0)
+					if (isDigit || Operators.CompareString(character, ",", TextCompare: false) == 0 || Operators.CompareString(character, "-", TextCompare: false) == 0 || Operators.CompareString(character, ".", TextCompare: false) == 0)
 					{
-						expression = Operators.AddObject(expression, str);
+						result = Operators.AddObject(result, character);
 					}
 					else
 					{
-						expression = Operators.AddObject(expression, "");
+						result = Operators.AddObject(result, "");
 					}
 					break;
 				case 2:
-					if (isDigit || Operators.CompareString(str, "-", TextCompare: false) == 0)
+					if (isDigit || Operators.CompareString(character, "-", TextCompare: false) == 0)
 					{
-						expression = Operators.AddObject(expression, str);
+						result = Operators.AddObject(result, character);
 					}
-					else if (Operators.CompareString(str, ",", TextCompare: false) == 0)
+					else if (Operators.CompareString(character, ",", TextCompare: false) == 0)
 					{
-						expression = Operators.AddObject(expression, ",");
+						result = Operators.AddObject(result, ",");
 					}
-					else if (Operators.CompareString(str, ".", TextCompare: false) == 0)
+					else if (Operators.CompareString(character, ".", TextCompare: false) == 0)
 					{
-						if (num2 == checked(Strings.Len(Testo) - 2))
+						if (position == checked(Strings.Len(Testo) - 2))
 						{
-							expression = Operators.AddObject(expression, ",");
+							result = Operators.AddObject(result, ",");
 						}
 						else
 						{
-							expression = Operators.AddObject(expression, ".");
+							result = Operators.AddObject(result, ".");
 						}
 					}
 					else
 					{
-						expression = Operators.AddObject(expression, "");
+						result = Operators.AddObject(result, "");
 					}
 					break;
 				case 4:
-					if (isDigit || Operators.CompareString(str, "-", TextCompare: false) == 0)
+					if (isDigit || Operators.CompareString(character, "-", TextCompare: false) == 0)
 					{
-						expression = Operators.AddObject(expression, str);
+						result = Operators.AddObject(result, character);
 					}
-					else if (Operators.CompareString(str, ",", TextCompare: false) == 0)
+					else if (Operators.CompareString(character, ",", TextCompare: false) == 0)
 					{
-						expression = Operators.AddObject(expression, ".");
+						result = Operators.AddObject(result, ".");
 					}
 					break;
 				}
 			}
-			if (Operators.ConditionalCompareObjectEqual(expression, "", TextCompare: false))
+			if (Operators.ConditionalCompareObjectEqual(result, "", TextCompare: false))
 			{
-				expression = ((Tipo != 0) ? "0" : " ");
+				result = ((Tipo != 0) ? "0" : " ");
 			}
 			if (Tipo == 2 || Tipo == 3)
 			{
-				expression = Strings.Trim(Strings.FormatNumber(Conversions.ToDecimal(expression), 2));
+				result = Strings.Trim(Strings.FormatNumber(Conversions.ToDecimal(result), 2));
 			}
-			return Conversions.ToString(expression);
+			return Conversions.ToString(result);
 		}
 
 		private string TagliaTesto(string Testo, int Pos)
 		{
 			string result = "";
 			int start = 1;
-			for (int num = 1; num <= Pos; num = checked(num + 1))
+			for (int field = 1; field <= Pos; field = checked(field + 1))
 			{
-				int num2 = Strings.InStr(start, Testo, ";", CompareMethod.Binary);
-				if (num2 > 0)
+				int separator = Strings.InStr(start, Testo, ";", CompareMethod.Binary);
+				if (separator > 0)
 				{
-					result = Strings.Mid(Testo, start, checked(num2 - start));
-					start = checked(num2 + 1);
+					result = Strings.Mid(Testo, start, checked(separator - start));
+					start = checked(separator + 1);
 				}
 			}
 			return result;
@@ -543,18 +543,18 @@ namespace EpsonManager
 		{
 			if (Operators.CompareString(Interaction.Environ("SHFPPATH"), "", TextCompare: false) > 0)
 			{
-				string text = "|0|" + Strings.Mid(DateTimePicker2.Value.ToString(), 1, 2) + "|" + Strings.Mid(DateTimePicker2.Value.ToString(), 4, 2) + "|" + Strings.Mid(DateTimePicker2.Value.ToString(), 7, 4) + "|" + Strings.Mid(DateTimePicker2.Value.ToString(), 1, 2) + "|" + Strings.Mid(DateTimePicker2.Value.ToString(), 4, 2) + "|" + Strings.Mid(DateTimePicker2.Value.ToString(), 7, 4) + "|DGFEStored" + Strings.Mid(DateTimePicker2.Value.ToString(), 7, 4) + Strings.Mid(DateTimePicker2.Value.ToString(), 4, 2) + Strings.Mid(DateTimePicker2.Value.ToString(), 1, 2) + ".txt";
+				string queryArguments = "|0|" + Strings.Mid(DateTimePicker2.Value.ToString(), 1, 2) + "|" + Strings.Mid(DateTimePicker2.Value.ToString(), 4, 2) + "|" + Strings.Mid(DateTimePicker2.Value.ToString(), 7, 4) + "|" + Strings.Mid(DateTimePicker2.Value.ToString(), 1, 2) + "|" + Strings.Mid(DateTimePicker2.Value.ToString(), 4, 2) + "|" + Strings.Mid(DateTimePicker2.Value.ToString(), 7, 4) + "|DGFEStored" + Strings.Mid(DateTimePicker2.Value.ToString(), 7, 4) + Strings.Mid(DateTimePicker2.Value.ToString(), 4, 2) + Strings.Mid(DateTimePicker2.Value.ToString(), 1, 2) + ".txt";
 				TextBox1.Text = TextBox1.Text + "Stampa storico per data\r\n";
 				FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " Stampa storico per data\r\n");
 				nf = FileSystem.FreeFile();
 				FileSystem.FileOpen(nf, Interaction.Environ("SHFPPATH") + "\\ScoQueryEjContent.txt", OpenMode.Output, OpenAccess.Default, OpenShare.Default, -1);
 				FileSystem.Print(nf, "printerCommand\r\n");
 				FileSystem.Print(nf, "Printer|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "\r\n");
-				FileSystem.Print(nf, "queryEjContent|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + text + "\r\n");
+				FileSystem.Print(nf, "queryEjContent|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + queryArguments + "\r\n");
 				FileSystem.Print(nf, "displayText|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|Stampa storico per data\r\n");
 				FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " printerCommand\r\n");
 				FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " Printer|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "\r\n");
-				FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " queryEjContent|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + text + "\r\n");
+				FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " queryEjContent|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + queryArguments + "\r\n");
 				FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " displayText|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|Stampa storico per data\r\n");
 				FileSystem.FileClose(nf);
 				nf = FileSystem.FreeFile();
