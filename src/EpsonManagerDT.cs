@@ -700,15 +700,15 @@ namespace EpsonManager
 						}
 						if (refundDocument == 1)
 						{
-							if (decimal.Compare(amount, 0m) < 0)
+							if (amount < 0m)
 							{
-								FileSystem.Print(nf, "printRecItem|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + description + "|1|" + Conversions.ToString(decimal.Negate(amount)) + "|" + Conversions.ToString(department) + "|1\r\n");
-								FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " printRecItem|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + description + "|1|" + Conversions.ToString(decimal.Negate(amount)) + "|" + Conversions.ToString(department) + "|1\r\n");
+								FileSystem.Print(nf, "printRecItem|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + description + "|1|" + Conversions.ToString(-amount) + "|" + Conversions.ToString(department) + "|1\r\n");
+								FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " printRecItem|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + description + "|1|" + Conversions.ToString(-amount) + "|" + Conversions.ToString(department) + "|1\r\n");
 							}
-							else if (quantity != 0 && decimal.Compare(Conversion.Int(decimal.Divide(decimal.Multiply(amount, new decimal(100L)), new decimal(quantity))), decimal.Divide(decimal.Multiply(amount, new decimal(100L)), new decimal(quantity))) == 0)
+							else if (quantity != 0 && Conversion.Int(amount * 100m / quantity) == amount * 100m / quantity)
 							{
-								FileSystem.Print(nf, "printRecRefund|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + itemDate + description + "|" + Conversions.ToString(quantity) + "|" + Strings.FormatNumber(decimal.Divide(amount, new decimal(quantity)), 2) + "|" + Conversions.ToString(department) + "|1\r\n");
-								FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " printRecRefund|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + itemDate + description + "|" + Conversions.ToString(quantity) + "|" + Strings.FormatNumber(decimal.Divide(amount, new decimal(quantity)), 2) + "|" + Conversions.ToString(department) + "|1\r\n");
+								FileSystem.Print(nf, "printRecRefund|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + itemDate + description + "|" + Conversions.ToString(quantity) + "|" + Strings.FormatNumber(amount / quantity, 2) + "|" + Conversions.ToString(department) + "|1\r\n");
+								FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " printRecRefund|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + itemDate + description + "|" + Conversions.ToString(quantity) + "|" + Strings.FormatNumber(amount / quantity, 2) + "|" + Conversions.ToString(department) + "|1\r\n");
 							}
 							else
 							{
@@ -716,20 +716,20 @@ namespace EpsonManager
 								FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " printRecRefund|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + itemDate + description + "|1|" + Conversions.ToString(amount) + "|" + Conversions.ToString(department) + "|1\r\n");
 							}
 						}
-						else if (decimal.Compare(amount, 0m) < 0)
+						else if (amount < 0m)
 						{
-							FileSystem.Print(nf, "printRecRefund|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + description + "|1|" + Conversions.ToString(decimal.Negate(amount)) + "|" + Conversions.ToString(department) + "|1\r\n");
-							FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " printRecRefund|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + description + "|1|" + Conversions.ToString(decimal.Negate(amount)) + "|" + Conversions.ToString(department) + "|1\r\n");
+							FileSystem.Print(nf, "printRecRefund|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + description + "|1|" + Conversions.ToString(-amount) + "|" + Conversions.ToString(department) + "|1\r\n");
+							FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " printRecRefund|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + description + "|1|" + Conversions.ToString(-amount) + "|" + Conversions.ToString(department) + "|1\r\n");
 						}
-						else if (decimal.Compare(amount, 0m) == 0)
+						else if (amount == 0m)
 						{
 							FileSystem.Print(nf, "printRecMessage|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|4|1|1|" + itemDate + description + "\r\n");
 							FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + "printRecMessage|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|4|1|1|" + itemDate + description + "\r\n");
 						}
-						else if (quantity != 0 && decimal.Compare(Conversion.Int(decimal.Divide(decimal.Multiply(amount, new decimal(100L)), new decimal(quantity))), decimal.Divide(decimal.Multiply(amount, new decimal(100L)), new decimal(quantity))) == 0)
+						else if (quantity != 0 && Conversion.Int(amount * 100m / quantity) == amount * 100m / quantity)
 						{
-							FileSystem.Print(nf, "printRecItem|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + itemDate + description + "|" + Conversions.ToString(quantity) + "|" + Strings.FormatNumber(decimal.Divide(amount, new decimal(quantity)), 2) + "|" + Conversions.ToString(department) + "|1\r\n");
-							FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " printRecItem|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + itemDate + description + "|" + Conversions.ToString(quantity) + "|" + Strings.FormatNumber(decimal.Divide(amount, new decimal(quantity)), 2) + "|" + Conversions.ToString(department) + "|1\r\n");
+							FileSystem.Print(nf, "printRecItem|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + itemDate + description + "|" + Conversions.ToString(quantity) + "|" + Strings.FormatNumber(amount / quantity, 2) + "|" + Conversions.ToString(department) + "|1\r\n");
+							FileSystem.Print(nflog, Conversions.ToString(DateAndTime.Now) + " printRecItem|" + Conversions.ToString(Conversion.Val(ComboBox1.Text)) + "|" + itemDate + description + "|" + Conversions.ToString(quantity) + "|" + Strings.FormatNumber(amount / quantity, 2) + "|" + Conversions.ToString(department) + "|1\r\n");
 						}
 						else
 						{
