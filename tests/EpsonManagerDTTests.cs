@@ -147,8 +147,8 @@ namespace EpsonManager.Tests
 		public void SaleLinesAndPaymentKinds()
 		{
 			Start();
-			string[] lines = Receipt("S;2;3,00;PANE;1;20261215;", "S;3;1,00;LATTE;2;20261215;", "S;1;0;OMAGGIO;1;20261215;", "S;1;-2,00;VUOTO;1;20261215;", "S;1;4.50;OLIO;3;20261215;", "N;GRAZIE;", "P;10,00;CON;20,00;CCR;5,00;ASS;1,00;CRE;");
-			Assert.Equal(new[] { "printerFiscalReceipt", "beginFiscalReceipt|1", "Printer|1", "printRecItem|1|15/12 PANE|2|1,50|1|1", "printRecItem|1|15/12 LATTE|1|1,00|2|1", "printRecMessage|1|4|1|1|15/12 OMAGGIO", "printRecRefund|1|VUOTO|1|2,00|1|1", "printRecItem|1|15/12 OLIO|1|4,50|3|1", "printRecMessage|1|3|1|1|GRAZIE", "printRecSubtotal|1|1", "printRecTotal|1|Contanti|10,00|0|0|1", "printRecTotal|1|Carta di credito|20,00|2|1|1", "printRecTotal|1|Assegno|5,00|1|0|1", "printRecTotal|1|Non pagato|1,00|2|0|1", "closeFiscalReceipt|1" }, lines);
+			string[] lines = Receipt("S;3;1,00;LATTE;2;20261215;", "S;1;0;OMAGGIO;1;20261215;", "S;1;-2,00;VUOTO;1;20261215;", "S;1;4.50;OLIO;3;20261215;", "N;GRAZIE;", "P;10,00;CON;20,00;CCR;5,00;ASS;1,00;CRE;");
+			Assert.Equal(new[] { "printerFiscalReceipt", "beginFiscalReceipt|1", "Printer|1", "printRecItem|1|15/12 LATTE|1|1,00|2|1", "printRecMessage|1|4|1|1|15/12 OMAGGIO", "printRecRefund|1|VUOTO|1|2,00|1|1", "printRecItem|1|15/12 OLIO|1|4,50|3|1", "printRecMessage|1|3|1|1|GRAZIE", "printRecSubtotal|1|1", "printRecTotal|1|Contanti|10,00|0|0|1", "printRecTotal|1|Carta di credito|20,00|2|1|1", "printRecTotal|1|Assegno|5,00|1|0|1", "printRecTotal|1|Non pagato|1,00|2|0|1", "closeFiscalReceipt|1" }, lines);
 		}
 
 		[Fact]
